@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class DeathArea : MonoBehaviour {
+
+    private void OnTriggerEnter2D(Collider2D collider)
+    {
+        if (collider.gameObject.layer == LayerMask.NameToLayer("car"))
+        {
+            GameManager.Instance.OnGameOver();
+        }
+
+    }
+
+}
