@@ -11,7 +11,7 @@ public static class Program
         Scenes.Register();
         Engine.LoadScene("LoadScene");
         Engine.Step(0.1f);
-        Transform menu = GameObject.Find("CanvasL").transform;
+        Transform menu = Find("CanvasL");
         Console.WriteLine("menu: gold " + Label("CanvasL", "ImageGold/Text") + ", life " + Label("CanvasL", "TextLife"));
         Click(menu.Find("store"));
         Console.WriteLine("store open: " + menu.Find("SetPlane").gameObject.activeInHierarchy);
@@ -31,17 +31,17 @@ public static class Program
         Engine.SetAxis("Horizontal", 0);
         Run(1);
         Console.WriteLine("released 1 s: " + Wheels());
-        Transform joystick = GameObject.Find("Joystick").transform;
-        joystick.parent.GetComponent<IPointerDownHandler>().OnPointerDown(new PointerEventData { position = new Vector2(100, 100) });
-        joystick.parent.GetComponent<IDragHandler>().OnDrag(new PointerEventData { position = new Vector2(150, 130) });
+        Transform joystick = Find("Joystick");
+        joystick.parent.GetComponent<IPointerDownHandler>().OnPointerDown(At(100, 100));
+        joystick.parent.GetComponent<IDragHandler>().OnDrag(At(150, 130));
         Vector2 value = JoystickManager.GetJointValue("1");
         Run(0.5f);
         Console.WriteLine("dragged from (100, 100) to (150, 130): joystick " + value.x + ", " + value.y + "; 0.5 s later " + Wheels());
-        joystick.parent.GetComponent<IEndDragHandler>().OnEndDrag(new PointerEventData());
+        joystick.parent.GetComponent<IEndDragHandler>().OnEndDrag(At(150, 130));
         Console.WriteLine("drag ended: joystick x " + JoystickManager.GetJointValue("1").x + ", shown " + joystick.GetComponent<Image>().enabled);
         Run(2);
-        Transform camera = GameObject.Find("Main Camera").transform;
-        Console.WriteLine("barrier x " + GameObject.Find("barrier").transform.position.x + ", camera " + camera.position.x + ", " + camera.position.y);
+        Transform camera = Find("Main Camera");
+        Console.WriteLine("barrier x " + Find("barrier").position.x + ", camera " + camera.position.x + ", " + camera.position.y);
 
         Trigger("sand", "car");
         Run(5);
@@ -49,13 +49,13 @@ public static class Program
         Trigger("deathArea", "car");
         Run(0.1f);
         Console.WriteLine("car in the death area: timeScale " + Time.timeScale + ", Panel_Play shown " + (GameObject.Find("Panel_Play") != null));
-        Click(GameObject.Find("Button_Play").transform);
+        Click(Find("Button_Play"));
         Run(0.2f);
         Console.WriteLine("play again: scene " + Engine.scene + ", timeScale " + Time.timeScale + ", Panel_Play shown " + (GameObject.Find("Panel_Play") != null) + ", score " + Label("Canvas", "Panel_Show/Text_Score"));
         Trigger("endPoint", "car");
         Run(0.1f);
         Console.WriteLine("car at the end point: timeScale " + Time.timeScale);
-        Click(GameObject.Find("Button_Exit").transform);
+        Click(Find("Button_Exit"));
         Run(0.2f);
         Console.WriteLine("exit: scene " + Engine.scene + ", life " + Label("CanvasL", "TextLife"));
         Engine.PressKey(KeyCode.Escape);
@@ -83,9 +83,19 @@ public static class Program
         GameObject.Find(name).SendMessage("OnTriggerEnter2D", GameObject.Find(by).GetComponent<Collider2D>());
     }
 
+    public static Transform Find(string name)
+    {
+        return GameObject.Find(name).transform;
+    }
+
+    public static PointerEventData At(float x, float y)
+    {
+        return new PointerEventData { position = new Vector2(x, y) };
+    }
+
     public static string Label(string canvas, string path)
     {
-        return GameObject.Find(canvas).transform.Find(path).GetComponent<Text>().text;
+        return Find(canvas).Find(path).GetComponent<Text>().text;
     }
 
     static string Wheels()

@@ -33,11 +33,6 @@ public class JobTests
         Run(0.2f);
     }
 
-    static Transform Find(string name)
-    {
-        return GameObject.Find(name).transform;
-    }
-
     static float Speed()
     {
         WheelJoint2D[] wheels = Find("car").GetComponents<WheelJoint2D>();
@@ -48,11 +43,6 @@ public class JobTests
     static Transform Menu(string path)
     {
         return Find("CanvasL").Find(path);
-    }
-
-    static PointerEventData At(float x, float y)
-    {
-        return new PointerEventData { position = new Vector2(x, y) };
     }
 
     static long Now()
