@@ -32,6 +32,7 @@ public static class Program
         Run(1);
         Console.WriteLine("released 1 s: " + Wheels());
         Transform joystick = Find("Joystick");
+        // MyJoystick.Start added Panel_Joystick to the joystick's parent, which takes the pointer.
         joystick.parent.GetComponent<IPointerDownHandler>().OnPointerDown(At(100, 100));
         joystick.parent.GetComponent<IDragHandler>().OnDrag(At(150, 130));
         Vector2 value = JoystickManager.GetJointValue("1");
