@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class CarMove : MonoBehaviour {
 
-    private WheelJoint2D[] wheeJoint2Ds;
+    private WheelJoint2D[] wheelJoint2Ds;
 
     private float currentSpeed;
 
@@ -18,7 +18,7 @@ public class CarMove : MonoBehaviour {
 
     void Start()
     {
-        wheeJoint2Ds = GetComponents<WheelJoint2D>();
+        wheelJoint2Ds = GetComponents<WheelJoint2D>();
     }
 
     void Update()
@@ -57,7 +57,7 @@ public class CarMove : MonoBehaviour {
     }
     void SetWheelsSpeed(float speed)
     {
-        foreach (var item in wheeJoint2Ds)
+        foreach (var item in wheelJoint2Ds)
         {
             item.useMotor = true;
             motor.motorSpeed = speed;
