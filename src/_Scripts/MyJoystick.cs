@@ -29,7 +29,7 @@ public class MyJoystick : MonoBehaviour,IDragHandler,IEventSystemHandler,IEndDra
     void Start()
     {
         thisImage = transform.GetComponent<Image>();
-        SetUseX();
+        SetUseAxes();
         JoystickManager.RegistJoystick(joystickName, this);
         m_StartPos = transform.position;
 
@@ -43,7 +43,7 @@ public class MyJoystick : MonoBehaviour,IDragHandler,IEventSystemHandler,IEndDra
         }
     }
 
-    void SetUseX()
+    void SetUseAxes()
     {
         switch (axisOption)
         {
