@@ -17,7 +17,7 @@ public class MenuUI : MonoBehaviour {
 	public GameObject lifeBuy;
 	public Text LifeTip;//购买体力提示
     public bool isScrollStore;
-	private string can;
+	private string canvasName;
 
 
 	void Start(){
@@ -29,21 +29,20 @@ public class MenuUI : MonoBehaviour {
         if (isScrollStore)
         {
             dir = "SetPlane/ScrollStore/Viewport/Content/";
-            can = "CanvasP";
+            canvasName = "CanvasP";
         }
         else
         {
             dir = "SetPlane/";
-            can = "CanvasL";
+            canvasName = "CanvasL";
         }
         //消息监听 CanvasL   CanvasP
-        GameObject obj=GameObject.Find(can); 
+        GameObject obj=GameObject.Find(canvasName); 
 
         gold = obj.transform.Find("ImageGold/Text").gameObject.GetComponent<Text>();
         store = obj.transform.Find("SetPlane").gameObject;
 
-        long i = PlayerPrefs.GetInt("gold", 0);
-        gold.text = i.ToString();
+        gold.text = PlayerPrefs.GetInt("gold", 0).ToString();
 
         textLife.text = getLife().ToString();//读取体力
 		List<string> btns=new List<string>();
@@ -53,15 +52,14 @@ public class MenuUI : MonoBehaviour {
 		btns.Add("store");
 		
 		for(int j=1;j<=9;j++){
-			string sd="coin"+j;
-			btns.Add(dir+sd+"/ButtonBuy");
+			btns.Add(dir+"coin"+j+"/ButtonBuy");
 		}
 		
 		foreach(string btnWay in btns){
 			GameObject btnObj=obj.transform.Find(btnWay).gameObject;
-			Button btnbtn=btnObj.GetComponent<Button>();
+			Button button=btnObj.GetComponent<Button>();
             //动态变量是引用的外部可变数据
-            btnbtn.onClick.AddListener (delegate() {
+            button.onClick.AddListener (delegate() {
 				OnClick(btnObj);
 			});	
 		}
@@ -98,7 +96,7 @@ public class MenuUI : MonoBehaviour {
 	public void onBuy(){
         string val = null;
         //回调接口接收购买
-        string n = (EventSystem.current.currentSelectedGameObject.transform.parent.gameObject).name;
+        string n = EventSystem.current.currentSelectedGameObject.transform.parent.gameObject.name;
 
         foreach (char c in n)
         {
@@ -114,7 +112,7 @@ public class MenuUI : MonoBehaviour {
 
         string billingIndex = "00" + buyIdx;//编号1--->001
         Debug.Log("~~~~~~~buy:" + buyIdx);
-        CmBillingAndroid.Instance.DoBilling(true, true, billingIndex, string.Empty, can,"OnBillingResult");
+        CmBillingAndroid.Instance.DoBilling(true, true, billingIndex, string.Empty, canvasName,"OnBillingResult");
 	}
 
    private void OnBillingResult(string result)
@@ -132,8 +130,8 @@ public class MenuUI : MonoBehaviour {
     //充值方法
 	private void doBuySuc(){
         int[] goldPayCount = new int[] { 0, 10, 110, 240, 520, 840, 1200, 1600, 2550, 3600 };
-        long gold = PlayerPrefs.GetInt("gold", 0) + goldPayCount[buyIdx];
-        PlayerPrefs.SetInt("gold", (int)gold);
+        int gold = PlayerPrefs.GetInt("gold", 0) + goldPayCount[buyIdx];
+        PlayerPrefs.SetInt("gold", gold);
 
         this.gold.text = gold.ToString();
 
@@ -214,7 +212,7 @@ public class MenuUI : MonoBehaviour {
             AudioListener.pause=true;
             newSoundImage="soundoff";
 		}
-        Image btn = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.GetComponent<Image>();
+        Image btn = EventSystem.current.currentSelectedGameObject.GetComponent<Image>();
         btn.sprite = Resources.Load(newSoundImage, typeof(Sprite)) as Sprite;
 	}
 
